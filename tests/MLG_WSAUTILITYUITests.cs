@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace WSAUtilityUI.Tests
@@ -16,6 +19,18 @@ namespace WSAUtilityUI.Tests
         public void GetIDByString_WrongCaseOrUnknownName_GivesZero(string name)
         {
             Assert.Equal(0, (int)MLG_WSAUTILITYUI.GetIDByString(name));
+        }
+
+        [Fact]
+        public void StringTable_HoldsATextForEveryStringID()
+        {
+            var table = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "WSAUTILITYUI.mlg"))
+                .Select(line => line.Split('=', 2))
+                .ToDictionary(pair => int.Parse(pair[0]), pair => pair[1]);
+            foreach (MLG_WSAUTILITYUI.strID id in Enum.GetValues(typeof(MLG_WSAUTILITYUI.strID)))
+            {
+                Assert.True(table.TryGetValue((int)id, out string text) && text.Length > 0, id.ToString());
+            }
         }
     }
 }
