@@ -153,6 +153,7 @@ namespace WSAUtilityUI
                                         {
                                             if (aCheckBox.CategoryName != category.CategoryName)
                                             {
+                                                category.CategoryName = aCheckBox.CategoryName;
                                                 vModifiedCategory.Add(category);
                                             }
                                         }
@@ -170,8 +171,10 @@ namespace WSAUtilityUI
                         {
                             WCSQLDB.Category aCategory = new WCSQLDB.Category(null, null);
                             // The new ID is generated here on the worker side, not when the check
-                            // box is created, so the check box keeps a null CategoryID.
+                            // box is created, and is written back to the check box for the card
+                            // lists below.
                             aCategory.CategoryID = WSBUtility.WSUtility.GetWCID();
+                            aCheckBox.CategoryID = aCategory.CategoryID;
                             // The parent follows the current label: organizations or contacts. For
                             // any other label ParentID stays as the constructor left it.
                             if (m_LabelID == WCLabelID.WC_LABEL_ORGANIZATION)
@@ -247,8 +250,6 @@ namespace WSAUtilityUI
                             {
                                 if (aCheckBox.bPrimary)
                                     primaryCategoryID = aCheckBox.CategoryID;
-                                // A new category still has a null CategoryID at this point, so a
-                                // ticked new item contributes null to the list.
                                 vCategory.Add(aCheckBox.CategoryID);
                             }
                             else if (aCheckBox.IsChecked == null)
@@ -394,9 +395,9 @@ namespace WSAUtilityUI
                 if (aCheckBox != null)
                     this.CategoryTabControl.ContactListBox.Items.Remove(aCheckBox);
 
-                // After removal the last item is selected. This indexes Items.Count - 1, so it
-                // needs at least one item left in the list.
-                this.CategoryTabControl.ContactListBox.SelectedItem = this.CategoryTabControl.ContactListBox.Items[this.CategoryTabControl.ContactListBox.Items.Count - 1];
+                // After removal the last item, if one is left, is selected.
+                if (this.CategoryTabControl.ContactListBox.Items.Count > 0)
+                    this.CategoryTabControl.ContactListBox.SelectedItem = this.CategoryTabControl.ContactListBox.Items[this.CategoryTabControl.ContactListBox.Items.Count - 1];
             }
         }
 
@@ -553,11 +554,12 @@ namespace WSAUtilityUI
                 if (aCheckBox != null)
                 {
                     // Escape on a new item discards it outright and selects the last remaining
-                    // one, which needs a non-empty list.
+                    // one, if any.
                     if (aCheckBox.bNew)
                     {
                         this.CategoryTabControl.ContactListBox.Items.Remove(aCheckBox);
-                        this.CategoryTabControl.ContactListBox.SelectedItem = this.CategoryTabControl.ContactListBox.Items[this.CategoryTabControl.ContactListBox.Items.Count - 1];
+                        if (this.CategoryTabControl.ContactListBox.Items.Count > 0)
+                            this.CategoryTabControl.ContactListBox.SelectedItem = this.CategoryTabControl.ContactListBox.Items[this.CategoryTabControl.ContactListBox.Items.Count - 1];
                     }
                     else
                     {
@@ -571,8 +573,7 @@ namespace WSAUtilityUI
 
         /// <summary>
         /// At most one item is primary: every item is reset to black, then the selection is marked
-        /// blue and checked. It is checked only on the inner CheckBox; the outer IsChecked, which
-        /// DoWork reads, is not set here.
+        /// blue and checked, on the inner CheckBox and on the outer IsChecked that DoWork reads.
         /// </summary>
         void SetPrimaryBtn_Click(object sender, RoutedEventArgs e)
         {
@@ -594,6 +595,7 @@ namespace WSAUtilityUI
                 aCheckBox1.theCheck.Foreground = aBrush1;
                 aCheckBox1.bPrimary = true;
                 aCheckBox1.theCheck.IsChecked = true;
+                aCheckBox1.IsChecked = true;
             }
         }
 

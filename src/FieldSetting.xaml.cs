@@ -170,8 +170,8 @@ namespace WSAUtilityUI
         }
 
         /// <summary>
-        /// Rebuilds only the user-defined group; old boxes stay in m_CheckFieldList, so that list
-        /// keeps growing with each rebuild.
+        /// Rebuilds only the user-defined group; its old boxes leave m_CheckFieldList and the new
+        /// ones join it.
         /// </summary>
         void FieldSettingUI_OnUserDefineModify(object sender, UserDefineModifyEventArgs e)
         {
@@ -179,6 +179,8 @@ namespace WSAUtilityUI
             {
                 if (null != WSBSystem.WSSystem.GetSystem().GetCurrProject())
                 {
+                    foreach (WSCheckField oldChkField in m_UserDefPanel.Children)
+                        m_CheckFieldList.Remove(oldChkField);
                     m_UserDefPanel.Children.Clear();
                     List<WCUserDefine> userDefineFields = WSBSystem.WSSystem.GetSystem().GetCurrProject().GetProjectSetting().GetValidateUserDefine();
                     foreach (WCUserDefine oneUserDefine in userDefineFields)
