@@ -48,11 +48,34 @@ namespace Example
             }
             system.GetGlobalObj().CardCollection.SetCurrent(WCLabelID.WC_LABEL_CONTACT, categoryIDs[0]);
 
-            // One tab per option page, with OK, Apply and Default for the shown page.
-            TabControl tabs = new TabControl { Height = 360 };
-            foreach (WSOption option in new WSOption[] { new WGeneralOption(null), new WSFieldOption(null), new WSRecogOption(null), new WUserDefineOption(null) })
-                tabs.Items.Add(new TabItem { Header = option.OptionCaption, Content = option.OptionUI, Tag = option });
-            Func<WSOption> shownOption = () => (WSOption)((TabItem)tabs.SelectedItem).Tag;
+            // The option pages' captions beside the pages, with OK, Apply and Default for the shown
+            // page. As in the host's options window, every page stays in the window and is loaded
+            // once; only the chosen one is visible.
+            WSOption[] options = { new WGeneralOption(null), new WSFieldOption(null), new WSRecogOption(null), new WUserDefineOption(null) };
+            ListBox optionList = new ListBox { MinWidth = 120 };
+            Grid optionPages = new Grid();
+            foreach (WSOption option in options)
+            {
+                optionList.Items.Add(option.OptionCaption);
+                optionPages.Children.Add(option.OptionUI);
+            }
+            optionList.SelectionChanged += (sender, e) =>
+            {
+                // A Ctrl+click clears the choice; the page that was shown stays chosen.
+                if (optionList.SelectedIndex < 0)
+                {
+                    optionList.SelectedItem = e.RemovedItems[0];
+                    return;
+                }
+                for (int i = 0; i < options.Length; i++)
+                    options[i].OptionUI.Visibility = i == optionList.SelectedIndex ? Visibility.Visible : Visibility.Collapsed;
+            };
+            optionList.SelectedIndex = 0;
+            Func<WSOption> shownOption = () => options[optionList.SelectedIndex];
+            DockPanel optionPanel = new DockPanel { Height = 360 };
+            DockPanel.SetDock(optionList, Dock.Left);
+            optionPanel.Children.Add(optionList);
+            optionPanel.Children.Add(optionPages);
 
             Window window = new Window { Title = "WSAUtilityUI", Width = 720, Height = 640 };
             Button okBtn = new Button { Content = "OK", MinWidth = 75 };
@@ -94,7 +117,7 @@ namespace Example
             };
 
             StackPanel content = new StackPanel();
-            content.Children.Add(tabs);
+            content.Children.Add(optionPanel);
             content.Children.Add(optionButtons);
             content.Children.Add(cardList);
             content.Children.Add(categoryBtn);

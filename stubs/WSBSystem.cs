@@ -221,8 +221,8 @@ namespace WSBSystem
         }
 
         /// <summary>
-        /// Updates the entry with that field ID; an unknown ID (a new entry's is 0) adds an entry
-        /// under the next free user-defined field ID.
+        /// Updates the entry with that field ID; an entry it does not hold is added under the
+        /// field ID given.
         /// </summary>
         public void UpdateUserDefine(WCFieldID fieldID, string key, string name, WCUDUserfor userfor)
         {
@@ -230,9 +230,7 @@ namespace WSBSystem
             if (userDefine == null)
             {
                 userDefine = new WCUserDefine();
-                userDefine.FieldID = WCFieldID.WC_FIELD_USERDEFINE;
-                while (m_UserDefines.Exists(oneUserDefine => oneUserDefine.FieldID == userDefine.FieldID))
-                    userDefine.FieldID++;
+                userDefine.FieldID = fieldID;
                 m_UserDefines.Add(userDefine);
             }
             userDefine.Update(name, key, userfor);
@@ -249,11 +247,25 @@ namespace WSBSystem
 
     public class WCUserDefine
     {
+        private static WCFieldID s_NextFieldID = WCFieldID.WC_FIELD_USERDEFINE;
+
         public WCFieldID FieldID { get; internal set; }
         public string Name { get; private set; }
         public string Key { get; private set; }
         public WCUDUserfor UserFor { get; private set; }
 
+        /// <summary>
+        /// Gives the new entry the next user-defined field ID not given out yet, so that saving
+        /// it again updates the same entry.
+        /// </summary>
+        public WCUserDefine()
+        {
+            FieldID = s_NextFieldID++;
+        }
+
+        /// <summary>
+        /// A copy that keeps the field ID.
+        /// </summary>
         public WCUserDefine Clone()
         {
             return (WCUserDefine)MemberwiseClone();
