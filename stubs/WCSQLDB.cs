@@ -89,7 +89,8 @@ namespace WCSQLDB
         }
 
         /// <summary>
-        /// Removes the category from the store and from every card's stored list.
+        /// Removes the category from the store and from every card's stored list, then rebuilds
+        /// each stored card's own category list from its stored list.
         /// </summary>
         public WSResult DeleteCategory(string categoryID)
         {
@@ -97,8 +98,13 @@ namespace WCSQLDB
             if (cate == null)
                 return new WSResult(false);
             m_Categories.Remove(cate);
-            foreach (List<string> ids in m_CardCategories.Values)
-                ids.RemoveAll(delegate(string id) { return id == categoryID; });
+            foreach (KeyValuePair<WSCard, List<string>> cardCategories in m_CardCategories)
+            {
+                cardCategories.Value.RemoveAll(delegate(string id) { return id == categoryID; });
+                cardCategories.Key.Category.RemoveAll();
+                foreach (string id in cardCategories.Value)
+                    cardCategories.Key.Category.AddCate(id);
+            }
             return new WSResult(true);
         }
     }
