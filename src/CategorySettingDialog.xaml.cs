@@ -61,7 +61,10 @@ namespace WSAUtilityUI
             // path instead of calling CancelAsync on a finished worker.
             m_bSync = false;
 
-            if (WSSystem.GetSystem() != null)
+            // A failed save is reported, and the selected cards are left as they are.
+            if (e.Error != null)
+                WSSystem.GetSystem().ShowMessageBox(e.Error.Message, MessageBoxButton.OK, null, MessageBoxImage.Error);
+            else if (WSSystem.GetSystem() != null)
             {
                 if (WSSystem.GetSystem().GetGlobalObj() != null)
                 {
@@ -112,10 +115,10 @@ namespace WSAUtilityUI
         }
 
         /// <summary>
-        /// Runs on a worker thread but reads ContactListBox.Items and check box state directly. The
-        /// order is fixed: new categories are added, renamed ones updated, removed ones deleted,
-        /// and only then are card memberships rewritten. Progress steps are 0, 5, 10, 20, 30, 70
-        /// and 100.
+        /// Runs on a worker thread, so it reads the list's items from the copy OKBtn_Click hands it
+        /// and only the check boxes' plain fields. The order is fixed: new categories are added,
+        /// renamed ones updated, removed ones deleted, and only then are card memberships
+        /// rewritten. Progress steps are 0, 5, 10, 20, 30, 70 and 100.
         /// </summary>
         private void m_backgroundWorker_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -127,10 +130,11 @@ namespace WSAUtilityUI
                     {
                         List<WSThreeStateCheckBox> vNewCategory = new List<WSThreeStateCheckBox>();
                         List<WSCategory> vModifiedCategory = new List<WSCategory>();
+                        List<Object> vItems = (List<Object>)e.Argument;
 
                         m_backgroundWorker.ReportProgress(0, "checking modified category items.");
 
-                        foreach (Object obj in this.CategoryTabControl.ContactListBox.Items)
+                        foreach (Object obj in vItems)
                         {
                             WSThreeStateCheckBox aCheckBox = (WSThreeStateCheckBox)obj;
                             // A check box with no CategoryID was created by Add in this session
@@ -207,7 +211,7 @@ namespace WSAUtilityUI
                             // longer in the list.
                             if (!WCSpecCategory.IsDefaultCategory(category.CategoryID))
                             {
-                                foreach (Object obj in this.CategoryTabControl.ContactListBox.Items)
+                                foreach (Object obj in vItems)
                                 {
                                     WSThreeStateCheckBox aCheckBox = (WSThreeStateCheckBox)obj;
                                     if (category.CategoryID == aCheckBox.CategoryID)
@@ -243,7 +247,7 @@ namespace WSAUtilityUI
                         // Checked items join every selected card. Indeterminate items (null) keep
                         // only the cards that already had them; unchecked items are dropped from
                         // all cards.
-                        foreach (Object obj in this.CategoryTabControl.ContactListBox.Items)
+                        foreach (Object obj in vItems)
                         {
                             WSThreeStateCheckBox aCheckBox = (WSThreeStateCheckBox)obj;
                             if (aCheckBox.IsChecked == true)
@@ -407,8 +411,9 @@ namespace WSAUtilityUI
             if (aCheckBox != null)
             {
                 aCheckBox.SetEditStatus();
-                // The handlers are attached again on every rename, so renaming the same item twice
-                // raises each handler twice.
+                // Detached first, so renaming the same item again attaches each handler once.
+                aCheckBox.editBox.KeyUp -= new KeyEventHandler(editBox_KeyUp);
+                aCheckBox.editBox.LostKeyboardFocus -= new KeyboardFocusChangedEventHandler(editBox_LostKeyboardFocus);
                 aCheckBox.editBox.KeyUp += new KeyEventHandler(editBox_KeyUp);
                 aCheckBox.editBox.LostKeyboardFocus += new KeyboardFocusChangedEventHandler(editBox_LostKeyboardFocus);
 
@@ -666,10 +671,11 @@ namespace WSAUtilityUI
 
         void OKBtn_Click(object sender, RoutedEventArgs e)
         {
-            // Set before starting the worker so Cancel knows a save is running. The controls are
-            // then disabled to keep the list steady while DoWork reads it.
+            // Set before starting the worker so Cancel knows a save is running. DoWork gets a copy
+            // of the list's items, which only this thread may read; the controls are then disabled
+            // to keep the check boxes steady while DoWork reads them.
             this.m_bSync = true;
-            this.m_backgroundWorker.RunWorkerAsync();
+            this.m_backgroundWorker.RunWorkerAsync(this.CategoryTabControl.ContactListBox.Items.Cast<Object>().ToList());
 
             this.CategoryTabControl.ModifyPanel.IsEnabled = false;
             this.CategoryTabControl.OKBtn.IsEnabled = false;

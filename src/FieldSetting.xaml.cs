@@ -83,17 +83,15 @@ namespace WSAUtilityUI
                             foreach (WCUserDefine oneUserDefine in userDefineFields)
                             {
                                 WSCheckField aChkField = new WSCheckField();
-                                aChkField.OnCmdCheck += new WSCheckField.EventCheck(aCheckField_OnCmdCheck);
                                 if (null != m_ColumnDefList)
                                 {
                                     foreach (ColumnDefine oneColDef in m_ColumnDefList)
                                     {
                                         if (oneUserDefine.FieldID == oneColDef.wcField)
                                         {
-                                            // Set before OnCmdCheck fires into a real list? No:
-                                            // the handler is already attached, so checking here
-                                            // also adds the field to the displayed list a second
-                                            // time.
+                                            // The handler is attached only after this, so a saved
+                                            // column, already in the displayed list, is not added
+                                            // again.
                                             aChkField.IsChecked = true;
                                             break;
                                         }                                       
@@ -101,6 +99,7 @@ namespace WSAUtilityUI
                                 }
                                 aChkField.Header = oneUserDefine.Name;
                                 aChkField.FieldID = oneUserDefine.FieldID;
+                                aChkField.OnCmdCheck += new WSCheckField.EventCheck(aCheckField_OnCmdCheck);
                                 m_CheckFieldList.Add(aChkField);
                                 CheckFieldSP.Children.Add(aChkField);
                             }
@@ -121,7 +120,6 @@ namespace WSAUtilityUI
                                     WCFieldID wcField = (WCFieldID)((int)cateID * 16);
                                     string sName = WDC.FieldName(wcField);
                                     WSCheckField aChkField = new WSCheckField();
-                                    aChkField.OnCmdCheck += new WSCheckField.EventCheck(aCheckField_OnCmdCheck);
                                     if (null != m_ColumnDefList)
                                     {
                                         foreach (ColumnDefine oneColDef in m_ColumnDefList)
@@ -135,6 +133,7 @@ namespace WSAUtilityUI
                                     }
                                     aChkField.Header = sName;
                                     aChkField.FieldID = wcField;
+                                    aChkField.OnCmdCheck += new WSCheckField.EventCheck(aCheckField_OnCmdCheck);
                                     m_CheckFieldList.Add(aChkField);
                                     CheckFieldSP.Children.Add(aChkField);
                                 }
@@ -143,7 +142,6 @@ namespace WSAUtilityUI
                                     WCFieldID wcField = (WCFieldID)((int)cateID * 16 + i1);
                                     string sName = WDC.FieldName(wcField);
                                     WSCheckField aChkField = new WSCheckField();
-                                    aChkField.OnCmdCheck += new WSCheckField.EventCheck(aCheckField_OnCmdCheck);
                                     if (null != m_ColumnDefList)
                                     {
                                         foreach (ColumnDefine oneColDef in m_ColumnDefList)
@@ -157,6 +155,7 @@ namespace WSAUtilityUI
                                     }
                                     aChkField.Header = sName;
                                     aChkField.FieldID = wcField;
+                                    aChkField.OnCmdCheck += new WSCheckField.EventCheck(aCheckField_OnCmdCheck);
                                     m_CheckFieldList.Add(aChkField);
                                     CheckFieldSP.Children.Add(aChkField);
                                 }
@@ -186,7 +185,6 @@ namespace WSAUtilityUI
                     foreach (WCUserDefine oneUserDefine in userDefineFields)
                     {
                         WSCheckField aChkField = new WSCheckField();
-                        aChkField.OnCmdCheck += new WSCheckField.EventCheck(aCheckField_OnCmdCheck);
                         if (null != m_ColumnDefList)
                         {
                             foreach (ColumnDefine oneColDef in m_ColumnDefList)
@@ -200,6 +198,7 @@ namespace WSAUtilityUI
                         }
                         aChkField.Header = oneUserDefine.Name;
                         aChkField.FieldID = oneUserDefine.FieldID;
+                        aChkField.OnCmdCheck += new WSCheckField.EventCheck(aCheckField_OnCmdCheck);
                         m_CheckFieldList.Add(aChkField);
                         m_UserDefPanel.Children.Add(aChkField);
                     }

@@ -44,8 +44,8 @@ namespace WSAUtilityUI
 
         void SaveSetting()
         {
-            // Both language lists need a selection; if the project's language matched no kernel
-            // entry, GetCharSet fails on the empty selection.
+            // A language list with no selection, when the project's language matched no kernel
+            // entry, keeps the project's language.
             GetSystem().GetCurrProject().LangFront = GetCharSet(true);
             GetSystem().GetCurrProject().LangBack = GetCharSet(false);
             // The checkbox is not three-state, so after loading IsChecked is true or false and the
@@ -58,15 +58,19 @@ namespace WSAUtilityUI
         WRECOG_CharSet GetCharSet(bool bFront)
         {
             if(bFront)
-                return ((WSBKernel.WSCharSet)cbFront.SelectedItem).uID;
+                return cbFront.SelectedItem != null ? ((WSBKernel.WSCharSet)cbFront.SelectedItem).uID : GetSystem().GetCurrProject().LangFront;
             else
-                return ((WSBKernel.WSCharSet)(cbBack.SelectedItem)).uID;
+                return cbBack.SelectedItem != null ? ((WSBKernel.WSCharSet)(cbBack.SelectedItem)).uID : GetSystem().GetCurrProject().LangBack;
         }
 
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             IsLoading = true;
+            // Loaded fires again each time the page is shown again, so the lists are filled anew.
+            cbFront.Items.Clear();
+            cbBack.Items.Clear();
+            cbChineseOpt.Items.Clear();
             for (int i = 0; i < GetSystem().GetKernelSet().LangCount; i++)
             {
                 // Both lists get the kernel entries in kernel order, so list index i is kernel

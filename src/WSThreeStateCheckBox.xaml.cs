@@ -47,8 +47,8 @@ namespace WSAUtilityUI
         public bool? IsChecked;
 
         /// <summary>
-        /// Returns the caption captured by the last SetEditStatus; it is null before the first
-        /// call.
+        /// Returns the caption captured when SetEditStatus began the edit; it is null before the
+        /// first call.
         /// </summary>
         public string GetOriginalName()
         {
@@ -57,18 +57,19 @@ namespace WSAUtilityUI
 
         /// <summary>
         /// Swaps the caption for an editable text box, keeping the old caption so GetOriginalName
-        /// can return it.
+        /// can return it; a repeat call while editing keeps the caption and text it has.
         /// </summary>
         public void SetEditStatus()
         {
-            m_strName = theCheck.Content.ToString();
-            editBox.Text = theCheck.Content.ToString();
-            theCheck.Content = "";
-
             // WPF does not allow an element to be added twice, so a repeat call must not add the
-            // box again.
+            // box again, nor take the emptied caption as the name.
             if (!panel.Children.Contains(editBox))
+            {
+                m_strName = theCheck.Content.ToString();
+                editBox.Text = theCheck.Content.ToString();
+                theCheck.Content = "";
                 panel.Children.Add(editBox);
+            }
 
             editBox.SelectAll();
             editBox.Focus();

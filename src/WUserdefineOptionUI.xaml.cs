@@ -33,6 +33,10 @@ namespace WSAUtilityUI
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
+            // Loaded fires again each time the page is shown again; the list, with its unsaved
+            // edits, is filled the first time only.
+            if (cbUsdefine.Items.Count > 0)
+                return;
             IsLoading = true;
             for (int i = 0; i < GetProjectSetting().UserDefineCount; i++)
             {
