@@ -389,7 +389,7 @@ namespace WSAUtilityUI
 
         void DeleteBtn_Click(object sender, RoutedEventArgs e)
         {
-            string strConfirm = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 37);
+            string strConfirm = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MSG_DELETECATEGORY);
             if (WSSystem.GetSystem().ShowMessageBox(strConfirm,
                                                     MessageBoxButton.OKCancel,
                                                     null,
@@ -457,7 +457,7 @@ namespace WSAUtilityUI
                         // item being edited from the duplicate check.
                         if (!this.IsCategoryValid(1, index, aCheckBox.editBox.Text))
                         {
-                            string strText = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 36);
+                            string strText = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MSG_EXISTCATEGORY);
                             WSSystem.GetSystem().ShowMessageBox(strText,
                                                                 MessageBoxButton.OK,
                                                                 null,
@@ -606,7 +606,7 @@ namespace WSAUtilityUI
 
         void AddCategoryBtn_Click(object sender, RoutedEventArgs e)
         {
-            string strText = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 38);
+            string strText = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_NEW_CATEGORY);
 
             // Picks the first free default name: the base text, then base(1), base(2) and so on.
             // Example: with base and base(1) present, the result is base(2).
@@ -715,7 +715,7 @@ namespace WSAUtilityUI
             {
                 if (WSSystem.GetSystem().GetCurrProject() != null)
                 {
-                    this.Title = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 29);
+                    this.Title = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_CATEGORY_MANAGEMENT);
                     m_LabelID = WSSystem.GetSystem().GetGlobalObj().CardCollection.GetCurrentLabel();
                     string title = WSSystem.GetSystem().GetDisplayCard().LabelName(m_LabelID);
                     this.Title += ":" + title;

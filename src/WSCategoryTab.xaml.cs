@@ -27,12 +27,12 @@ namespace WSAUtilityUI
         {
             if (WSSystem.GetSystem() != null)
             {
-                SetPrimaryBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 33);
-                AddCategoryBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 31);
-                RenameBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 32);
-                DeleteBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 30);
-                OKBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 34);
-                CancelBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 35);
+                SetPrimaryBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_SET_MAIN_CATEGORY);
+                AddCategoryBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_ADD_CATEGORY);
+                RenameBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_RENAME);
+                DeleteBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_DELETE_CATEGORY);
+                OKBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_BTN_OK);
+                CancelBtn.Content = WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_BTN_CANCEL);
             }
         }
      }

@@ -19,20 +19,20 @@ namespace WSAUtilityUI
 
 
                 MenuItem MenuItem01 = new MenuItem();
-                // Headers are UI strings 14 to 28 of WSAUTILITYUI.mlg in menu order; reordering
-                // items must keep each index paired with its action.
-                MenuItem01.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 14);
+                // Headers are the PP_MENU_ strings of WSAUTILITYUI.mlg in menu order; reordering
+                // items must keep each string paired with its action.
+                MenuItem01.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_FILE_EXPORT);
                 MenuItem01.Click += ExportItem_Click;
                 Items.Add(MenuItem01);
 
 
                 MenuItem MenuItem00 = new MenuItem();
-                MenuItem00.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 15);
+                MenuItem00.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT);
                 MenuItem00.Click += EditItem_Click;
                 Items.Add(MenuItem00);
           
                 MenuItem MenuItem02 = new MenuItem();
-                MenuItem02.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 16);
+                MenuItem02.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_DEL);
                 MenuItem02.Click += DeleteItem_Click;
                 Items.Add(MenuItem02);
 
@@ -40,12 +40,12 @@ namespace WSAUtilityUI
 
 
                 MenuItem MenuItem03 = new MenuItem();
-                MenuItem03.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 17);
+                MenuItem03.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_MARKREAD);
                 MenuItem03.Click += TagEditStatusItem_Click;
                 Items.Add(MenuItem03);
 
                 MenuItem MenuItem04 = new MenuItem();
-                MenuItem04.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 18);
+                MenuItem04.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_MARKUNREAD);
                 MenuItem04.Click += TagUnEditStatusItem_Click;
                 Items.Add(MenuItem04);
           
@@ -53,18 +53,18 @@ namespace WSAUtilityUI
 
 
                 MenuItem MenuItem05 = new MenuItem();
-                MenuItem05.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 19);
+                MenuItem05.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_SETTINGCATEGORY);
                 MenuItem05.Click += SetCategoryItem_Click;
                 Items.Add(MenuItem05);
 
             
                 MenuItem MenuItem06 = new MenuItem();
-                MenuItem06.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 20);
+                MenuItem06.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_TOOL_COMBINE);
                 MenuItem06.Click += MergeItem_Click;
                 Items.Add(MenuItem06);
 
                 MenuItem MenuItem07 = new MenuItem();
-                MenuItem07.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 21);
+                MenuItem07.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_TOOL_SEPARATE);
                 MenuItem07.Click += SeparateItem_Click;
                 Items.Add(MenuItem07);
 
@@ -73,23 +73,23 @@ namespace WSAUtilityUI
                 // Mail submenu; its four children send as To, CC, BCC (the confidential item) and
                 // append.
                 MenuItem MenuItem09 = new MenuItem();
-                MenuItem09.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 22);
+                MenuItem09.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_SEND);
 
                 MenuItem MenuItemMail01 = new MenuItem();
-                MenuItemMail01.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 23);
+                MenuItemMail01.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_ADDRESSER);
                 MenuItemMail01.Click += ToItem_Click;
 
 
                 MenuItem MenuItemMail02 = new MenuItem();
-                MenuItemMail02.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 24);
+                MenuItemMail02.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_DUPLICATE);
                 MenuItemMail02.Click += CCItem_Click;
 
                 MenuItem MenuItemMail03 = new MenuItem();
-                MenuItemMail03.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 25);
+                MenuItemMail03.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_CONFIDENTAL);
                 MenuItemMail03.Click += ConfidentialItem_Click;
 
                 MenuItem MenuItemMail04 = new MenuItem();
-                MenuItemMail04.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 26);
+                MenuItemMail04.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_APPENDIX);
                 MenuItemMail04.Click += AppendItem_Click;
 
                 // The submenu gets its own empty context menu, so it does not inherit this one.
@@ -103,13 +103,13 @@ namespace WSAUtilityUI
 
 
                 MenuItem MenuItem10 = new MenuItem();
-                MenuItem10.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 27);
+                MenuItem10.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_HYPERLINK);
                 MenuItem10.Click += WebItem_Click;
 
                 Items.Add(MenuItem10);
 
                 MenuItem MenuItem11 = new MenuItem();
-                MenuItem11.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", 28);
+                MenuItem11.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_ADDRESSMAP);
                 MenuItem11.Click += MapItem_Click;
 
                 Items.Add(MenuItem11);
