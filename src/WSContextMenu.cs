@@ -18,101 +18,101 @@ namespace WSAUtilityUI
             {
 
 
-                MenuItem MenuItem01 = new MenuItem();
+                MenuItem ExportItem = new MenuItem();
                 // Headers are the PP_MENU_ strings of WSAUTILITYUI.mlg in menu order; reordering
                 // items must keep each string paired with its action.
-                MenuItem01.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_FILE_EXPORT);
-                MenuItem01.Click += ExportItem_Click;
-                Items.Add(MenuItem01);
+                ExportItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_FILE_EXPORT);
+                ExportItem.Click += ExportItem_Click;
+                Items.Add(ExportItem);
 
 
-                MenuItem MenuItem00 = new MenuItem();
-                MenuItem00.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT);
-                MenuItem00.Click += EditItem_Click;
-                Items.Add(MenuItem00);
+                MenuItem EditItem = new MenuItem();
+                EditItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT);
+                EditItem.Click += EditItem_Click;
+                Items.Add(EditItem);
           
-                MenuItem MenuItem02 = new MenuItem();
-                MenuItem02.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_DEL);
-                MenuItem02.Click += DeleteItem_Click;
-                Items.Add(MenuItem02);
+                MenuItem DeleteItem = new MenuItem();
+                DeleteItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_DEL);
+                DeleteItem.Click += DeleteItem_Click;
+                Items.Add(DeleteItem);
 
                 Items.Add(new Separator());
 
 
-                MenuItem MenuItem03 = new MenuItem();
-                MenuItem03.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_MARKREAD);
-                MenuItem03.Click += TagEditStatusItem_Click;
-                Items.Add(MenuItem03);
+                MenuItem TagEditStatusItem = new MenuItem();
+                TagEditStatusItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_MARKREAD);
+                TagEditStatusItem.Click += TagEditStatusItem_Click;
+                Items.Add(TagEditStatusItem);
 
-                MenuItem MenuItem04 = new MenuItem();
-                MenuItem04.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_MARKUNREAD);
-                MenuItem04.Click += TagUnEditStatusItem_Click;
-                Items.Add(MenuItem04);
+                MenuItem TagUnEditStatusItem = new MenuItem();
+                TagUnEditStatusItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_MARKUNREAD);
+                TagUnEditStatusItem.Click += TagUnEditStatusItem_Click;
+                Items.Add(TagUnEditStatusItem);
           
                 Items.Add(new Separator());
 
 
-                MenuItem MenuItem05 = new MenuItem();
-                MenuItem05.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_SETTINGCATEGORY);
-                MenuItem05.Click += SetCategoryItem_Click;
-                Items.Add(MenuItem05);
+                MenuItem SetCategoryItem = new MenuItem();
+                SetCategoryItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_EDIT_SETTINGCATEGORY);
+                SetCategoryItem.Click += SetCategoryItem_Click;
+                Items.Add(SetCategoryItem);
 
             
-                MenuItem MenuItem06 = new MenuItem();
-                MenuItem06.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_TOOL_COMBINE);
-                MenuItem06.Click += MergeItem_Click;
-                Items.Add(MenuItem06);
+                MenuItem MergeItem = new MenuItem();
+                MergeItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_TOOL_COMBINE);
+                MergeItem.Click += MergeItem_Click;
+                Items.Add(MergeItem);
 
-                MenuItem MenuItem07 = new MenuItem();
-                MenuItem07.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_TOOL_SEPARATE);
-                MenuItem07.Click += SeparateItem_Click;
-                Items.Add(MenuItem07);
+                MenuItem SeparateItem = new MenuItem();
+                SeparateItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_TOOL_SEPARATE);
+                SeparateItem.Click += SeparateItem_Click;
+                Items.Add(SeparateItem);
 
                 Items.Add(new Separator());
 
                 // Mail submenu; its four children send as To, CC, BCC (the confidential item) and
                 // append.
-                MenuItem MenuItem09 = new MenuItem();
-                MenuItem09.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_SEND);
+                MenuItem MailItem = new MenuItem();
+                MailItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_SEND);
 
-                MenuItem MenuItemMail01 = new MenuItem();
-                MenuItemMail01.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_ADDRESSER);
-                MenuItemMail01.Click += ToItem_Click;
+                MenuItem ToItem = new MenuItem();
+                ToItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_ADDRESSER);
+                ToItem.Click += ToItem_Click;
 
 
-                MenuItem MenuItemMail02 = new MenuItem();
-                MenuItemMail02.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_DUPLICATE);
-                MenuItemMail02.Click += CCItem_Click;
+                MenuItem CCItem = new MenuItem();
+                CCItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_DUPLICATE);
+                CCItem.Click += CCItem_Click;
 
-                MenuItem MenuItemMail03 = new MenuItem();
-                MenuItemMail03.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_CONFIDENTAL);
-                MenuItemMail03.Click += ConfidentialItem_Click;
+                MenuItem ConfidentialItem = new MenuItem();
+                ConfidentialItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_CONFIDENTAL);
+                ConfidentialItem.Click += ConfidentialItem_Click;
 
-                MenuItem MenuItemMail04 = new MenuItem();
-                MenuItemMail04.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_APPENDIX);
-                MenuItemMail04.Click += AppendItem_Click;
+                MenuItem AppendItem = new MenuItem();
+                AppendItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_MAIL_APPENDIX);
+                AppendItem.Click += AppendItem_Click;
 
                 // The submenu gets its own empty context menu, so it does not inherit this one.
-                MenuItem09.ContextMenu = new ContextMenu();
-                MenuItem09.Items.Add(MenuItemMail01);
-                MenuItem09.Items.Add(MenuItemMail02);
-                MenuItem09.Items.Add(MenuItemMail03);
-                MenuItem09.Items.Add(MenuItemMail04);
+                MailItem.ContextMenu = new ContextMenu();
+                MailItem.Items.Add(ToItem);
+                MailItem.Items.Add(CCItem);
+                MailItem.Items.Add(ConfidentialItem);
+                MailItem.Items.Add(AppendItem);
 
-                Items.Add(MenuItem09);
+                Items.Add(MailItem);
 
 
-                MenuItem MenuItem10 = new MenuItem();
-                MenuItem10.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_HYPERLINK);
-                MenuItem10.Click += WebItem_Click;
+                MenuItem WebItem = new MenuItem();
+                WebItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_HYPERLINK);
+                WebItem.Click += WebItem_Click;
 
-                Items.Add(MenuItem10);
+                Items.Add(WebItem);
 
-                MenuItem MenuItem11 = new MenuItem();
-                MenuItem11.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_ADDRESSMAP);
-                MenuItem11.Click += MapItem_Click;
+                MenuItem MapItem = new MenuItem();
+                MapItem.Header = WSBSystem.WSSystem.GetSystem().GetUIString("WSAUTILITYUI.mlg", (ushort)MLG_WSAUTILITYUI.strID.PP_MENU_RUN_ADDRESSMAP);
+                MapItem.Click += MapItem_Click;
 
-                Items.Add(MenuItem11);
+                Items.Add(MapItem);
             }
         }
 
