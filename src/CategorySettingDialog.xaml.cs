@@ -145,9 +145,8 @@ namespace WSAUtilityUI
                             }
                             else
                             {
-                                foreach (WSCategory cate in m_vCategory)
+                                foreach (WSCategory category in m_vCategory)
                                 {
-                                    WSCategory category = cate;
                                     if (category.CategoryID == aCheckBox.CategoryID)
                                     {
                                         // Only a name that is set and differs from the loaded one
@@ -187,14 +186,14 @@ namespace WSAUtilityUI
                                 aCategory.ParentID = WCSpecCategory.ConvertID2String(WCSpecCate.WC_SPECCATE_CONTACTS);
                             aCategory.CategoryName = aCheckBox.CategoryName;
                             aCategory.LabelID = (int)m_LabelID;
-                            WSResult theResult = m_ContactTree.AddCategoryNode(aCategory);
+                            m_ContactTree.AddCategoryNode(aCategory);
                         }
 
                         m_backgroundWorker.ReportProgress(10, "modify category");
 
                         foreach (WSCategory aCategory in vModifiedCategory)
                         {
-                            WSResult theResult = m_ContactTree.SetCategoryName((int)m_LabelID, aCategory.CategoryID, aCategory.CategoryName);
+                            m_ContactTree.SetCategoryName((int)m_LabelID, aCategory.CategoryID, aCategory.CategoryName);
                         }
 
                         List<WSCategory> vDeletedCategory = new List<WSCategory>();
@@ -202,9 +201,8 @@ namespace WSAUtilityUI
 
                         m_backgroundWorker.ReportProgress(20, "check deleted category items");
 
-                        foreach (WSCategory cate in m_vCategory)
+                        foreach (WSCategory category in m_vCategory)
                         {
-                            WSCategory category = cate;
                             bDeleteCategory = false;
 
                             // Default categories are never deleted, even if their check box is no
@@ -235,7 +233,7 @@ namespace WSAUtilityUI
                         // m_ContactTree.
                         foreach (WSCategory aCategory in vDeletedCategory)
                         {
-                            WSResult theResult = WSSystem.GetSystem().GetDB().GetDB(PDBID).category.DeleteCategory(aCategory.CategoryID);
+                            WSSystem.GetSystem().GetDB().GetDB(PDBID).category.DeleteCategory(aCategory.CategoryID);
                         }
 
                         List<string> vCategory = new List<string>();
@@ -316,15 +314,13 @@ namespace WSAUtilityUI
                                     }
                                 }
                             }
-                            foreach (string strid in vCategory)
+                            foreach (string id in vCategory)
                             {
-                                string id = strid;
                                 card.Category.AddCate(id);
                             }
 
-                            foreach (string strid in vDelContCategory)
+                            foreach (string id in vDelContCategory)
                             {
-                                string id = strid;
                                 card.Category.AddCate(id);
                             }
 
@@ -333,7 +329,7 @@ namespace WSAUtilityUI
                             if (card.Category.Count <= 0)
                                 card.Category.AddCate(WCSpecCategory.ConvertID2String(WCSpecCategory.GetUnFiled(m_LabelID)));
 
-                            WSResult theResult = WSSystem.GetSystem().GetDB().ModifyCardCategory(PDBID, card);
+                            WSSystem.GetSystem().GetDB().ModifyCardCategory(PDBID, card);
                         }
 
                         m_backgroundWorker.ReportProgress(100, "Completed");
@@ -859,7 +855,7 @@ namespace WSAUtilityUI
         {
             if (sender is WSThreeStateCheckBox)
             {
-                WSThreeStateCheckBox aCheck = (WSThreeStateCheckBox)sender as WSThreeStateCheckBox;
+                WSThreeStateCheckBox aCheck = (WSThreeStateCheckBox)sender;
                 
                 foreach (Object obj in this.CategoryTabControl.ContactListBox.Items)
                 {

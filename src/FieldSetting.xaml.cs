@@ -391,9 +391,8 @@ namespace WSAUtilityUI
             if (null != m_ColumnDefList && m_ColumnDefList.Count > 0)
             {
 
-                foreach (ColumnDefine oneColDef in m_ColumnDefList)
+                foreach (ColumnDefine aColumn in m_ColumnDefList)
                 {
-                    ColumnDefine aColumn = (ColumnDefine)oneColDef;
                     WSListOptionItem aListItem = new WSListOptionItem();
                     string sName = WSystem.GetDisplayCard().FieldName(aColumn.wcField);
 
@@ -404,9 +403,8 @@ namespace WSAUtilityUI
             else
             {
                 m_ColumnDefList = m_listCol.GetDefault();
-                foreach (ColumnDefine oneColDef in m_ColumnDefList)
+                foreach (ColumnDefine aColumn in m_ColumnDefList)
                 {
-                    ColumnDefine aColumn = (ColumnDefine)oneColDef;
                     WSListOptionItem aListItem = new WSListOptionItem();
                     string sName = WSystem.GetDisplayCard().FieldName(aColumn.wcField);
 
@@ -427,8 +425,7 @@ namespace WSAUtilityUI
 
             foreach (WSListOptionItem item in CurrentFieldsList.Items)
             {
-                ColumnDefine aColumn = (ColumnDefine)item.ColumnDef;
-                aTmpColumnDefList.Add(aColumn);
+                aTmpColumnDefList.Add(item.ColumnDef);
             }
             m_listCol.SaveDispaly(aTmpColumnDefList);
             WSBSystem.WSSystem.GetSystem().GetEvent().NotifyListViewReload(this);
@@ -441,8 +438,7 @@ namespace WSAUtilityUI
 
             foreach (WSListOptionItem item in CurrentFieldsList.Items)
             {
-                ColumnDefine aColumn = (ColumnDefine)item.ColumnDef;
-                aTmpColumnDefList.Add(aColumn);
+                aTmpColumnDefList.Add(item.ColumnDef);
             }
             m_listCol.SaveDispaly(aTmpColumnDefList);
             WSBSystem.WSSystem.GetSystem().GetEvent().NotifyListViewReload(this);
@@ -542,10 +538,8 @@ namespace WSAUtilityUI
         {
             CurrentFieldsList.Items.Clear();
             m_ColumnDefList = m_listCol.GetDefault();
-            foreach (ColumnDefine oneColDef in m_ColumnDefList)
+            foreach (ColumnDefine aColumn in m_ColumnDefList)
             {
-                ColumnDefine aColumn = (ColumnDefine)oneColDef;
-
                 WSListOptionItem aListItem = new WSListOptionItem();
                 string sName = WSystem.GetDisplayCard().FieldName(aColumn.wcField);
                 aListItem.SetItem(sName, aColumn.wcField, aColumn.uWidth, aColumn.colAlign);
@@ -556,9 +550,8 @@ namespace WSAUtilityUI
                 // Detached while setting IsChecked so syncing boxes does not add or remove rows a
                 // second time.
                 checkField.OnCmdCheck -= aCheckField_OnCmdCheck;
-                foreach (ColumnDefine oneColDef in m_ColumnDefList)
+                foreach (ColumnDefine aColumn in m_ColumnDefList)
                 {
-                    ColumnDefine aColumn = (ColumnDefine)oneColDef;
                     if (aColumn.wcField == checkField.FieldID)
                     {
                         checkField.IsChecked = true;

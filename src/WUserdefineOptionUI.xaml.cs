@@ -77,8 +77,7 @@ namespace WSAUtilityUI
         {
             if (cbUsdefine.SelectedItem != null)
             {
-                WCUserDefine DefObj = cbUsdefine.SelectedItem as WCUserDefine;
-                return DefObj;
+                return cbUsdefine.SelectedItem as WCUserDefine;
             }
             return null;
         }
