@@ -588,15 +588,15 @@ namespace WSAUtilityUI
                 aCheckBox.theCheck.Foreground = aBrush;
             }
 
-            WSThreeStateCheckBox aCheckBox1 = (WSThreeStateCheckBox)this.CategoryTabControl.ContactListBox.SelectedItem;
-            if (aCheckBox1 != null)
+            WSThreeStateCheckBox aSelectedCheckBox = (WSThreeStateCheckBox)this.CategoryTabControl.ContactListBox.SelectedItem;
+            if (aSelectedCheckBox != null)
             {
-                SolidColorBrush aBrush1 = new SolidColorBrush();
-                aBrush1.Color = Color.FromRgb(0, 0, 255);
-                aCheckBox1.theCheck.Foreground = aBrush1;
-                aCheckBox1.bPrimary = true;
-                aCheckBox1.theCheck.IsChecked = true;
-                aCheckBox1.IsChecked = true;
+                SolidColorBrush aPrimaryBrush = new SolidColorBrush();
+                aPrimaryBrush.Color = Color.FromRgb(0, 0, 255);
+                aSelectedCheckBox.theCheck.Foreground = aPrimaryBrush;
+                aSelectedCheckBox.bPrimary = true;
+                aSelectedCheckBox.theCheck.IsChecked = true;
+                aSelectedCheckBox.IsChecked = true;
             }
         }
 
@@ -678,10 +678,10 @@ namespace WSAUtilityUI
             this.CategoryTabControl.ContactListBox.IsEnabled = false;
 
             // The window grows by 60 over half a second to reveal the progress area.
-            DoubleAnimation IncreaseWidth = new DoubleAnimation(this.Height,
+            DoubleAnimation IncreaseHeight = new DoubleAnimation(this.Height,
                                                                 this.Height + 60,
                                                                 System.TimeSpan.FromMilliseconds(500));
-            this.BeginAnimation(Window.HeightProperty, IncreaseWidth);
+            this.BeginAnimation(Window.HeightProperty, IncreaseHeight);
         }
 
         void CancelBtn_Click(object sender, RoutedEventArgs e)
@@ -766,26 +766,26 @@ namespace WSAUtilityUI
                         {
                             if (this.m_ContactTree.Nodes.Count > 0)
                             {
-                                foreach (System.Windows.Forms.TreeNode child in this.m_ContactTree.Nodes)
+                                foreach (System.Windows.Forms.TreeNode rootNode in this.m_ContactTree.Nodes)
                                 {
-                                    if (WCSpecCategory.IsRoot(child.Name))
+                                    if (WCSpecCategory.IsRoot(rootNode.Name))
                                     {
-                                        foreach (System.Windows.Forms.TreeNode child1 in child.Nodes)
+                                        foreach (System.Windows.Forms.TreeNode categoryNode in rootNode.Nodes)
                                         {
-                                            if (!WCSpecCategory.IsRecycle(child1.Name) && !WCSpecCategory.IsUnFiled(child1.Name))
+                                            if (!WCSpecCategory.IsRecycle(categoryNode.Name) && !WCSpecCategory.IsUnFiled(categoryNode.Name))
                                             {
                                                 WSThreeStateCheckBox aCheckBox = new WSThreeStateCheckBox();
-                                                aCheckBox.theCheck.Content = child1.Text;
-                                                aCheckBox.CategoryID = child1.Name;
+                                                aCheckBox.theCheck.Content = categoryNode.Text;
+                                                aCheckBox.CategoryID = categoryNode.Name;
 
-                                                if (m_DTCategory.ContainsKey(child1.Name))
+                                                if (m_DTCategory.ContainsKey(categoryNode.Name))
                                                 {
-                                                    if (m_DTCategory[child1.Name] > 0)
+                                                    if (m_DTCategory[categoryNode.Name] > 0)
                                                     {
                                                         // Example: three selected cards with two holding the
                                                         // category gives 2 of 3, so the item is
                                                         // indeterminate.
-                                                        if (m_DTCategory[child1.Name] == theCards.Count)
+                                                        if (m_DTCategory[categoryNode.Name] == theCards.Count)
                                                         {
                                                             // Set primary
                                                             if (PrivCategory.Length > 0)
@@ -816,7 +816,7 @@ namespace WSAUtilityUI
                                                         aCheckBox.IsChecked = false;
                                                     }
 
-                                                    aCheckBox.CheckNum = m_DTCategory[child1.Name];
+                                                    aCheckBox.CheckNum = m_DTCategory[categoryNode.Name];
                                                 }
                                                 else
                                                 {
@@ -833,7 +833,7 @@ namespace WSAUtilityUI
                                                 // here is new, so this test never skips an item.
                                                 if (!this.CategoryTabControl.ContactListBox.Items.Contains(aCheckBox))
                                                     this.CategoryTabControl.ContactListBox.Items.Add(aCheckBox);
-                                                this.m_vCategory.Add(new WSCategory(child1.Text, child1.Name));
+                                                this.m_vCategory.Add(new WSCategory(categoryNode.Text, categoryNode.Name));
                                             }
                                         }
                                     }

@@ -66,9 +66,9 @@ namespace WSAUtilityUI
         {
             // Writes every listed entry back by FieldID, then persists all of them with one
             // SaveUserdefine call.
-            foreach (WCUserDefine T in cbUsdefine.Items)
+            foreach (WCUserDefine oneUserDefine in cbUsdefine.Items)
             {
-                GetProjectSetting().UpdateUserDefine(T.FieldID, T.Key, T.Name, T.UserFor);
+                GetProjectSetting().UpdateUserDefine(oneUserDefine.FieldID, oneUserDefine.Key, oneUserDefine.Name, oneUserDefine.UserFor);
             }
             GetProjectSetting().SaveUserdefine();
         }
